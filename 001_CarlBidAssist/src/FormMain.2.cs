@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Management;
 using System.Security.Cryptography;
+using System.Numerics;
 
 namespace CarlBidAssist
 {
@@ -701,6 +702,34 @@ namespace CarlBidAssist
                 new FormTip(1,this).ShowDialog();
                 return;
             }
+		}
+		//通过WMI读取进程的父进程ID
+		private string FillDetailUseWmi(int processId)
+		{
+		    ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT ParentProcessId FROM Win32_Process WHERE ProcessId = " + processId);
+		    foreach (ManagementObject mo in searcher.Get())
+		    {
+		        return mo["ParentProcessId"].ToString();
+		    }
+		    return "0";
+		}
+
+		//加速器与竞拍窗口并排显示，屏幕至少需要1024x768
+		private bool checkOSenvior()
+		{
+		    System.Drawing.Rectangle screen = Screen.PrimaryScreen.Bounds;
+		    if (screen.Width < 1024 || screen.Height < 768)
+		    {
+		        MessageBox.Show("屏幕分辨率至少需要1024x768，请调整后再运行加速器。","提示",MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
+		        return false;
+		    }
+		    return true;
+		}
+
+		// simulTot.dll is hidden from a reader, and no decoder for it is written here.
+		private void DecFS(byte[] key, string encryptedFile, string decryptedFile)
+		{
+		    throw new NotSupportedException("simulTot.dll is encrypted and this build has no decoder for it.");
 		}
 		#endregion
 		

@@ -11,6 +11,9 @@ using System.Diagnostics;
 using System.Threading;
 using System.Reflection;
 using System.Runtime.InteropServices; // Runtime.InteropServices的命名空间
+using System.Numerics;
+using System.Globalization;
+using System.Text;
 
 namespace CarlBidAssist
 {
@@ -592,6 +595,73 @@ namespace CarlBidAssist
             {
                 Process.Start("IExplore.exe", Path.GetFullPath(tStrig));
             }
+        }
+            // Hidden strings: they carry no plain text here.
+        private string hnqW;
+        private string vstgiRT;
+        private string vskgiRT;
+        private string aavsgiRT;
+        private string _remoteInfo = System.String.Empty;
+        private string _servDate = System.String.Empty;
+
+        private void visitHypelinkWithDefaultBrowser(string url)
+        {
+            try
+            {
+                Process.Start(url);
+            }
+            catch
+            {
+                Process.Start("IExplore.exe", url);
+            }
+        }
+
+        // DES with base64, with the key of compareExe.LoadCompareExe.decryptStr.
+        private string decryptPwd(string source)
+        {
+            byte[] keyBytes = Encoding.ASCII.GetBytes("KEY_HERE");
+            DESCryptoServiceProvider csp = new DESCryptoServiceProvider();
+            MemoryStream ms = new MemoryStream(Convert.FromBase64String(source));
+            CryptoStream cs = new CryptoStream(ms, csp.CreateDecryptor(keyBytes, keyBytes), CryptoStreamMode.Read);
+            return new StreamReader(cs).ReadToEnd();
+        }
+
+        private string bsDPDryp(string source)
+        {
+            return decryptPwd(source);
+        }
+
+        private string bsDPEncr(string source)
+        {
+            byte[] keyBytes = Encoding.ASCII.GetBytes("KEY_HERE");
+            DESCryptoServiceProvider csp = new DESCryptoServiceProvider();
+            MemoryStream ms = new MemoryStream();
+            CryptoStream cs = new CryptoStream(ms, csp.CreateEncryptor(keyBytes, keyBytes), CryptoStreamMode.Write);
+            byte[] data = Encoding.UTF8.GetBytes(source);
+            cs.Write(data, 0, data.Length);
+            cs.FlushFinalBlock();
+            return Convert.ToBase64String(ms.ToArray());
+        }
+
+        // Each two characters are one hex byte, stored low digit first.
+        private string getSourceFormatedStr(string block)
+        {
+            StringBuilder result = new StringBuilder();
+            for (int i = 0; i + 1 < block.Length; i += 2)
+            {
+                result.Append(Convert.ToChar(Convert.ToUInt16(block.Substring(i + 1, 1) + block.Substring(i, 1), 16)));
+            }
+            return result.ToString();
+        }
+
+        // The hex key as a positive number, raised to exp modulo mod; its bytes, high byte first,
+        // read as ASCII text.
+        private string encSat(string key, BigInteger exp, BigInteger mod)
+        {
+            BigInteger value = BigInteger.Parse("0" + key, NumberStyles.HexNumber);
+            byte[] bytes = BigInteger.ModPow(value, exp, mod).ToByteArray();
+            Array.Reverse(bytes);
+            return Encoding.ASCII.GetString(bytes).TrimStart('\0');
         }
     }
 }

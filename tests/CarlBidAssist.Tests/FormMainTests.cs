@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CarlBidAssist;
+using Xunit;
+
+namespace CarlBidAssist.Tests
+{
+    public class FormMainTests : UiTest
+    {
+        [Fact]
+        public void StartClosesTheWindowWhenNotStartedFromExplorerOrCmd()
+        {
+            OnUi(() =>
+            {
+                FormMain main = new FormMain();
+                main.Show();
+                Application.DoEvents();
+                Assert.True(main.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void EachSectionButtonShowsItsPanelOnly()
+        {
+            string[] sections = { "Practise", "Strategy", "DataAnalysis", "Accelerator", "AgencyService", "Register", "Home" };
+            OnUi(() =>
+            {
+                FormMain main = ShownMain();
+                foreach (string section in sections)
+                {
+                    Click(main, "btn" + section);
+                    foreach (string other in sections)
+                        Assert.Equal(other == section, Field<Panel>(main, "pan" + other).Visible);
+                }
+            });
+        }
+
+        [Fact]
+        public void QuitAsksAndClosesOnlyOnYes()
+        {
+            OnUi(() =>
+            {
+                FormMain main = ShownMain();
+                Func<string> asked = AnswerMessageBox(DialogResult.No);
+                Click(main, "btnQuit");
+                Assert.Equal("提示", asked());
+                Assert.False(main.IsDisposed);
+                AnswerMessageBox(DialogResult.Yes);
+                Click(main, "btnQuit");
+                Assert.True(main.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void InvalidLongLicenceCodeFallsIntoTheUnlicensedBranch()
+        {
+            string code = string.Concat(Enumerable.Repeat("0123456789ABCDEF", 44));
+            File.WriteAllText(DataPath("sysInfo.xml"), "<NewDataSet><sysInfo><regCode>" + code + "</regCode></sysInfo></NewDataSet>");
+            OnUi(() =>
+            {
+                FormMain main = ShownMain();
+                Func<bool> tipShown = WhenShown<FormTip>(tip => tip.Close());
+                Click(main, "btnRunAccelerator");
+                Assert.True(tipShown());
+            });
+        }
+
+        [Fact]
+        public void CalcMainProgramFailsWithoutTheRealKey()
+        {
+            string exe = typeof(FormMain).Assembly.Location;
+            Exception failure = Assert.Throws<Exception>(() => new compareExe.LoadCompareExe().CalcMainProgram(exe));
+            Assert.Equal("error in calcMainProgram", failure.Message);
+        }
+    }
+}
