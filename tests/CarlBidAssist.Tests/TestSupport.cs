@@ -20,6 +20,7 @@ namespace CarlBidAssist.Tests
     {
         private static readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
         private static readonly string Root = FindRoot();
+        private static readonly System.Collections.Generic.List<System.Windows.Forms.Timer> Timers = new System.Collections.Generic.List<System.Windows.Forms.Timer>();
         private readonly string _oldDirectory = Environment.CurrentDirectory;
         protected readonly string Temp = Path.Combine(Path.GetTempPath(), "cba-" + Guid.NewGuid().ToString("N"));
 
@@ -45,6 +46,8 @@ namespace CarlBidAssist.Tests
         {
             OnUi(() =>
             {
+                foreach (System.Windows.Forms.Timer timer in Timers) timer.Dispose();
+                Timers.Clear();
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray()) form.Dispose();
             });
             FormAccelerate._currRunningAccelerator = null;
@@ -94,6 +97,7 @@ namespace CarlBidAssist.Tests
                 ran = true;
                 act(form);
             };
+            Timers.Add(timer);
             timer.Start();
             return () => ran;
         }
