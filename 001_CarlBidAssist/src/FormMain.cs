@@ -470,12 +470,12 @@ namespace CarlBidAssist
             {
                 if (dataTable.Rows[process]["type"].ToString() == "0")
                 {
-                    suggestTable.Rows[suggProcessCnt].Delete();
+                    suggestTable.Rows[process].Delete();
                     commentProcessCnt++;
                 }
                 else
                 {
-                    commentTable.Rows[commentProcessCnt].Delete();
+                    commentTable.Rows[process].Delete();
                     suggProcessCnt++;
                 }
 
