@@ -470,12 +470,12 @@ namespace CarlBidAssist
             {
                 if (dataTable.Rows[process]["type"].ToString() == "0")
                 {
-                    suggestTable.Rows[process].Delete();
+                    suggestTable.Rows[suggProcessCnt].Delete();
                     commentProcessCnt++;
                 }
                 else
                 {
-                    commentTable.Rows[process].Delete();
+                    commentTable.Rows[commentProcessCnt].Delete();
                     suggProcessCnt++;
                 }
 
