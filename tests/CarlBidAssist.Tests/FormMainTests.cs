@@ -70,9 +70,14 @@ namespace CarlBidAssist.Tests
         [Fact]
         public void CalcMainProgramFailsWithoutTheRealKey()
         {
+            // As FormMain_Load calls it: through ProxyObject_Bool in an AppDomain of its own.
             string exe = typeof(FormMain).Assembly.Location;
-            Exception failure = Assert.Throws<Exception>(() => new compareExe.LoadCompareExe().CalcMainProgram(exe));
-            Assert.Equal("error in calcMainProgram", failure.Message);
+            AppDomain domain = AppDomain.CreateDomain("compareExe test");
+            ProxyObject_Bool proxy = (ProxyObject_Bool)domain.CreateInstanceFromAndUnwrap(exe, "CarlBidAssist.ProxyObject_Bool");
+            proxy.LoadAssembly(RootPath("001_CarlBidAssist", "dll", "compareExe.dll"));
+            Exception failure = Assert.ThrowsAny<Exception>(() => proxy.Invoke("compareExe.LoadCompareExe", "CalcMainProgram", new object[] { exe }));
+            AppDomain.Unload(domain);
+            Assert.Equal("error in calcMainProgram", (failure.InnerException ?? failure).Message);
         }
     }
 }
