@@ -81,6 +81,21 @@ namespace CarlBidAssist
             return panel;
         }
 
+        // One hidden link and author label per article row, filled by loadStrategry.
+        private void AddArticleLinks(LinkLabel[] links, Label[] authors, string linkName, string authorName, int x)
+        {
+            for (int i = 0; i < links.Length; i++)
+            {
+                links[i] = NewLink(linkName + (i + 1), "", x, 40 + i * 45, linkLblPolicy_LinkClicked);
+                authors[i] = NewLabel(authorName + (i + 1), "", x + 20, 60 + i * 45);
+                links[i].Tag = "";
+                links[i].Visible = false;
+                authors[i].Visible = false;
+                this.panStrategy.Controls.Add(links[i]);
+                this.panStrategy.Controls.Add(authors[i]);
+            }
+        }
+
         private void InitializeComponent()
         {
             this.btnHome = NewButton("btnHome", "首页", 12, 12, btnHome_Click);
@@ -123,30 +138,10 @@ namespace CarlBidAssist
 
             this.panStrategy = NewPanel("panStrategy", false,
                 NewLabel("lblPolicyTitle", "竞拍评论", 20, 10), NewLabel("lblSuggTitle", "竞拍建议", 320, 10));
-            LinkLabel[] policyLinks = new LinkLabel[8];
-            Label[] policyAuthors = new Label[8];
-            for (int i = 0; i < 8; i++)
-            {
-                policyLinks[i] = NewLink("linkLblPolicy_" + (i + 1), "", 20, 40 + i * 45, linkLblPolicy_LinkClicked);
-                policyAuthors[i] = NewLabel("lblPolicyAuthor_" + (i + 1), "", 40, 60 + i * 45);
-                policyLinks[i].Tag = "";
-                policyLinks[i].Visible = false;
-                policyAuthors[i].Visible = false;
-                this.panStrategy.Controls.Add(policyLinks[i]);
-                this.panStrategy.Controls.Add(policyAuthors[i]);
-            }
-            LinkLabel[] suggLinks = new LinkLabel[4];
-            Label[] suggAuthors = new Label[4];
-            for (int i = 0; i < 4; i++)
-            {
-                suggLinks[i] = NewLink("linkLblSugg_" + (i + 1), "", 320, 40 + i * 45, linkLblPolicy_LinkClicked);
-                suggAuthors[i] = NewLabel("lblSuggAuthor_" + (i + 1), "", 340, 60 + i * 45);
-                suggLinks[i].Tag = "";
-                suggLinks[i].Visible = false;
-                suggAuthors[i].Visible = false;
-                this.panStrategy.Controls.Add(suggLinks[i]);
-                this.panStrategy.Controls.Add(suggAuthors[i]);
-            }
+            LinkLabel[] policyLinks = new LinkLabel[8], suggLinks = new LinkLabel[4];
+            Label[] policyAuthors = new Label[8], suggAuthors = new Label[4];
+            AddArticleLinks(policyLinks, policyAuthors, "linkLblPolicy_", "lblPolicyAuthor_", 20);
+            AddArticleLinks(suggLinks, suggAuthors, "linkLblSugg_", "lblSuggAuthor_", 320);
             this.linkLblPolicy_1 = policyLinks[0]; this.lblPolicyAuthor_1 = policyAuthors[0];
             this.linkLblPolicy_2 = policyLinks[1]; this.lblPolicyAuthor_2 = policyAuthors[1];
             this.linkLblPolicy_3 = policyLinks[2]; this.lblPolicyAuthor_3 = policyAuthors[2];
