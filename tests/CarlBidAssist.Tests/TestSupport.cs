@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,7 +21,7 @@ namespace CarlBidAssist.Tests
     {
         private static readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
         private static readonly string Root = FindRoot();
-        private static readonly System.Collections.Generic.List<System.Windows.Forms.Timer> Timers = new System.Collections.Generic.List<System.Windows.Forms.Timer>();
+        private static readonly List<System.Windows.Forms.Timer> Timers = new List<System.Windows.Forms.Timer>();
         private readonly string _oldDirectory = Environment.CurrentDirectory;
         protected readonly string Temp = Path.Combine(Path.GetTempPath(), "cba-" + Guid.NewGuid().ToString("N"));
 
