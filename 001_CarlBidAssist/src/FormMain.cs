@@ -596,7 +596,7 @@ namespace CarlBidAssist
                 Process.Start("IExplore.exe", Path.GetFullPath(tStrig));
             }
         }
-            // Hidden strings: they carry no plain text here.
+        // Hidden strings: they carry no plain text here.
         private string hnqW;
         private string vstgiRT;
         private string vskgiRT;
