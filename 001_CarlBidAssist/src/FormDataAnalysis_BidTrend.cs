@@ -43,10 +43,9 @@ namespace CarlBidAssist
                 e.Graphics.DrawLines(Pens.Blue, _points);
             for (int i = 0; i < _points.Length; i++)
             {
-                string time = _rows[i]["time"].ToString();
                 e.Graphics.FillEllipse(Brushes.Blue, _points[i].X - 3, _points[i].Y - 3, 6, 6);
                 e.Graphics.DrawString(_rows[i]["lowestPrice"].ToString(), Font, Brushes.Black, _points[i].X - 20, _points[i].Y - 18);
-                e.Graphics.DrawString(time.Substring(0, 4) + "年" + time.Substring(4, 2) + "月", Font, Brushes.Black, _points[i].X - 30, PlotArea.Bottom + 25);
+                e.Graphics.DrawString(FormMain.monthName(_rows[i]["time"].ToString()), Font, Brushes.Black, _points[i].X - 30, PlotArea.Bottom + 25);
             }
         }
     }

@@ -16,7 +16,7 @@ namespace CarlBidAssist
             DataSet itemDataSet = new DataSet();
             itemDataSet.ReadXml(@"../../data/bidItem.xml");
             string time = itemDataSet.Tables[0].Select("", "time DESC")[0]["time"].ToString();
-            Text = time.Substring(0, 4) + "年" + time.Substring(4, 2) + "月拍卖价格及投标人数";
+            Text = FormMain.monthName(time) + "拍卖价格及投标人数";
             DataSet bidDataSet = new DataSet();
             bidDataSet.ReadXml(@"../../data/" + time + ".xml");
             foreach (DataRow row in bidDataSet.Tables[0].Rows)

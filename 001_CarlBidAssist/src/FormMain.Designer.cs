@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -15,16 +16,28 @@ namespace CarlBidAssist
             loadStrategry();
             // cbxSimulateItem lists only the auctions shown in the simulator, in file order:
             // btnSimulation_Click maps index n to the n-th such row.
+            foreach (DataRow row in simulationItems())
+                cbxSimulateItem.Items.Add(monthName(row["time"].ToString()) + "拍卖");
+        }
+
+        // The auctions of bidItem.xml flagged displayInSimulation, in file order.
+        internal static List<DataRow> simulationItems()
+        {
+            List<DataRow> items = new List<DataRow>();
             DataSet itemDataSet = new DataSet();
             itemDataSet.ReadXml(@"../../data/bidItem.xml");
             foreach (DataRow row in itemDataSet.Tables[0].Rows)
             {
                 if (Convert.ToBoolean(row["displayInSimulation"].ToString()))
-                {
-                    string time = row["time"].ToString();
-                    cbxSimulateItem.Items.Add(time.Substring(0, 4) + "年" + time.Substring(4, 2) + "月拍卖");
-                }
+                    items.Add(row);
             }
+            return items;
+        }
+
+        // An auction's time (yyyyMM) as shown, such as 2010年03月.
+        internal static string monthName(string time)
+        {
+            return time.Substring(0, 4) + "年" + time.Substring(4, 2) + "月";
         }
 
         protected override void Dispose(bool disposing)
