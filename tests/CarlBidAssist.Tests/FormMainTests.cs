@@ -74,7 +74,7 @@ namespace CarlBidAssist.Tests
             string exe = typeof(FormMain).Assembly.Location;
             AppDomain domain = AppDomain.CreateDomain("compareExe test");
             ProxyObject_Bool proxy = (ProxyObject_Bool)domain.CreateInstanceFromAndUnwrap(exe, "CarlBidAssist.ProxyObject_Bool");
-            proxy.LoadAssembly(RootPath("001_CarlBidAssist", "dll", "compareExe.dll"));
+            proxy.LoadAssembly(RootPath("CarlBidAssist", "dll", "compareExe.dll"));
             Exception failure = Assert.ThrowsAny<Exception>(() => proxy.Invoke("compareExe.LoadCompareExe", "CalcMainProgram", new object[] { exe }));
             AppDomain.Unload(domain);
             Assert.Equal("error in calcMainProgram", (failure.InnerException ?? failure).Message);

@@ -37,7 +37,7 @@ namespace CarlBidAssist.Tests
 
         protected UiTest()
         {
-            CopyFolder(Path.Combine(Root, "001_CarlBidAssist", "data"), Path.Combine(Temp, "data"));
+            CopyFolder(Path.Combine(Root, "CarlBidAssist", "data"), Path.Combine(Temp, "data"));
             Directory.CreateDirectory(Path.Combine(Temp, "dll"));
             Directory.CreateDirectory(Path.Combine(Temp, "bin", "Debug"));
             Environment.CurrentDirectory = Path.Combine(Temp, "bin", "Debug");
@@ -142,7 +142,7 @@ namespace CarlBidAssist.Tests
         private static string FindRoot()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "001_CarlBidAssist"))) dir = Path.GetDirectoryName(dir);
+            while (!Directory.Exists(Path.Combine(dir, "CarlBidAssist"))) dir = Path.GetDirectoryName(dir);
             return dir;
         }
 
