@@ -215,14 +215,14 @@ namespace CarlBidAssist
             int i;
             
             // Same default item used by every demo fallback: file 201003.xml, offset 3150 s,
-            // 10:52:30 on 2010-03-20, step 8000.
-            FormPractise fpb = new FormPractise("201003.xml",3150,new System.DateTime(2010,3,20,10,52,30),8000);             //模拟竞拍使用的参数
+            // 10:52:30 on 2010-03-20, 8000 licences.
+            FormPractise fp = new FormPractise("201003.xml",3150,new System.DateTime(2010,3,20,10,52,30),8000);             //模拟竞拍使用的参数
 		    String currClassLocate = this.GetType().Assembly.Location;																					//当前正在执行的DLL路径
             MD5 md5 = System.Security.Cryptography.MD5.Create();
 		    String encDllLocateModel01 = System.IO.Path.GetFullPath(@"../../dll/simulTot.dll");															//加密DLL——模式1       
             String nameSpaceModel01 = "simulTot.simulTotDll";                                                                                              //加密DLL——模式1——命名空间
             String methodSpaceModel01 = "simulTotRun";                                                                                                    //加密DLL——模式1——方法名
-            object[] parasModel01 =  new object[2]{this,fpb};                                                                                       //加密DLL——模式1——参数
+            object[] parasModel01 =  new object[2]{this,fp};                                                                                       //加密DLL——模式1——参数
             // Opened for read with ReadWrite sharing, so the running assembly file can be read
             // while it is loaded.
             System.IO.FileStream reader = new System.IO.FileStream(currClassLocate, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
@@ -439,8 +439,7 @@ namespace CarlBidAssist
                     this.Visible = false;
                     // false with no practice form selects live mode, unlike the practice call
                     // (true, fpb).
-                    FormAccelerate fa = new FormAccelerate(false,null);
-                    fa.ShowDialog();
+                    new FormAccelerate(false,null).ShowDialog();
                     this.Visible = true;
                 }
                 else
@@ -565,8 +564,7 @@ namespace CarlBidAssist
                 }
                 if (currTime >= useStart && currTime <= useEnd)
                 {
-                    FormDataAnalysis_HistroyBid dahb = new FormDataAnalysis_HistroyBid();
-                    dahb.ShowDialog();
+                    new FormDataAnalysis_HistroyBid().ShowDialog();
                 }
                 else
                 {
@@ -689,8 +687,7 @@ namespace CarlBidAssist
                 }
                 if (currTime >= useStart && currTime <= useEnd)
                 {
-                    FormDataAnalysis_BidTrend dabt = new FormDataAnalysis_BidTrend();
-                    dabt.ShowDialog();
+                    new FormDataAnalysis_BidTrend().ShowDialog();
                 }
                 else
                 {
@@ -854,14 +851,14 @@ namespace CarlBidAssist
                     int startTimeSec;
                     DateTime startTime;
                     String itemTime;
-                    int incStep;
+                    int licenseNum;
                     // With no item selected, the same default item as demo mode is used.
                     if (cbxSimulateItem.SelectedIndex == -1)
                     {
                         itemTime = "201003.xml";
                         startTimeSec = 3150;
                         startTime = new System.DateTime(2010, 3, 20, 10, 52, 30);
-                        incStep = 8000;                        
+                        licenseNum = 8000;                        
                     }
                     else
                     {
@@ -894,7 +891,7 @@ namespace CarlBidAssist
                         startTime = new System.DateTime(
                                         System.Convert.ToInt32(itemTime.Substring(0,4)),System.Convert.ToInt32(itemTime.Substring(4,2)),System.Convert.ToInt32(_simulCompDs.Tables[0].Rows[i]["date"].ToString())                                        
                                         ,10,0,0).Add(new TimeSpan(0,0,startTimeSec));
-                        incStep = System.Convert.ToInt32(_simulCompDs.Tables[0].Rows[i]["licenseNum"].ToString()); 
+                        licenseNum = System.Convert.ToInt32(_simulCompDs.Tables[0].Rows[i]["licenseNum"].ToString()); 
                     }
                     // These choices keep the item's date and replace only the clock time. Index -1
                     // or 11 and above keep the item's own time.
@@ -946,8 +943,7 @@ namespace CarlBidAssist
                     // closes.
                     this.Visible = false;
                     System.Windows.Forms.MessageBox.Show("请注意：这仅仅是一个模拟仿真程序，您在本程序上的的任何操作都与上海国际商品交易中心\n\n提供的拍卖程序无关。您的出价信息不会被真实地提交到竞拍服务器。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    FormPractise fpb = new FormPractise(itemTime,startTimeSec,startTime,incStep);
-                    fpb.ShowDialog();
+                    new FormPractise(itemTime,startTimeSec,startTime,licenseNum).ShowDialog();
                     this.Visible = true;
                 }
                 else
