@@ -582,18 +582,17 @@ namespace CarlBidAssist
 
         private void linkLblPolicy_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
-            LinkLabel temp = (LinkLabel)sender;
-            string tStrig = temp.Tag.ToString().Trim();
-            if (tStrig == System.String.Empty)
+            string location = ((LinkLabel)sender).Tag.ToString().Trim();
+            if (location == System.String.Empty)
                 return;
 
             try
             {
-                Process.Start(Path.GetFullPath(tStrig));
+                Process.Start(Path.GetFullPath(location));
             }
             catch
             {
-                Process.Start("IExplore.exe", Path.GetFullPath(tStrig));
+                Process.Start("IExplore.exe", Path.GetFullPath(location));
             }
         }
         // Hidden strings: they carry no plain text here.
