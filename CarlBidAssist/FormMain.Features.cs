@@ -862,16 +862,16 @@ namespace CarlBidAssist
                     }
                     else
                     {
-                        DataSet _simulCompDs = new DataSet();
-                        _simulCompDs.ReadXml(@"../../data/bidItem.xml");
+                        DataSet itemDataSet = new DataSet();
+                        itemDataSet.ReadXml(@"../../data/bidItem.xml");
                         int cntForSimulation=-1;
 
                         // The combo index counts only rows flagged displayInSimulation, in file
                         // order. The combo must list exactly those rows so index n maps to the
                         // n-th flagged row.
-                        for (i=0;i<_simulCompDs.Tables[0].Rows.Count;i++)
+                        for (i=0;i<itemDataSet.Tables[0].Rows.Count;i++)
                         {
-                            if (System.Convert.ToBoolean(_simulCompDs.Tables[0].Rows[i]["displayInSimulation"].ToString()))
+                            if (System.Convert.ToBoolean(itemDataSet.Tables[0].Rows[i]["displayInSimulation"].ToString()))
                             {
                                 cntForSimulation++;
                             }
@@ -884,14 +884,14 @@ namespace CarlBidAssist
                         }
                         // "time" holds year and month as yyyyMM; it is used both as the file name
                         // and to build the date.
-                        itemTime = _simulCompDs.Tables[0].Rows[i]["time"].ToString()+".xml";
-                        startTimeSec = System.Convert.ToInt32(_simulCompDs.Tables[0].Rows[i]["startTime"].ToString());
+                        itemTime = itemDataSet.Tables[0].Rows[i]["time"].ToString()+".xml";
+                        startTimeSec = System.Convert.ToInt32(itemDataSet.Tables[0].Rows[i]["startTime"].ToString());
                         // The start is 10:00 on that day plus startTime seconds. For example,
                         // 201003 with day 20 and 3150 s gives 2010-03-20 10:52:30.
                         startTime = new System.DateTime(
-                                        System.Convert.ToInt32(itemTime.Substring(0,4)),System.Convert.ToInt32(itemTime.Substring(4,2)),System.Convert.ToInt32(_simulCompDs.Tables[0].Rows[i]["date"].ToString())                                        
+                                        System.Convert.ToInt32(itemTime.Substring(0,4)),System.Convert.ToInt32(itemTime.Substring(4,2)),System.Convert.ToInt32(itemDataSet.Tables[0].Rows[i]["date"].ToString())                                        
                                         ,10,0,0).Add(new TimeSpan(0,0,startTimeSec));
-                        licenseNum = System.Convert.ToInt32(_simulCompDs.Tables[0].Rows[i]["licenseNum"].ToString()); 
+                        licenseNum = System.Convert.ToInt32(itemDataSet.Tables[0].Rows[i]["licenseNum"].ToString()); 
                     }
                     // These choices keep the item's date and replace only the clock time. Index -1
                     // or 11 and above keep the item's own time.
